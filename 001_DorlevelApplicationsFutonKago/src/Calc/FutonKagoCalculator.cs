@@ -1306,7 +1306,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                                     if (values.RetainingWall == RetainingWallType.Leaning)
                                     {
                                         result.EachRow[i].Alpha = result.EachRow[0].Alpha;
-                                        result.EachRow[i].BottomRetainingWallBackPoints = new Vector(MathUtils.RoundOff(values.H * values.N1 + values.RowN[i] * values.B + Math.Tan(MathUtils.ToRadians(result.EachRow[i].Alpha) * values.H), DECIMAL_DIGITS), 0);
+                                        result.EachRow[i].BottomRetainingWallBackPoints = new Vector(MathUtils.RoundOff(values.H * values.N1 + values.RowN[i] * values.B + Math.Tan(MathUtils.ToRadians(result.EachRow[i].Alpha)) * values.H, DECIMAL_DIGITS), 0);
                                         break;
                                     }
                                     else
