@@ -12,18 +12,7 @@ namespace FutonKago.Tests
         [Fact]
         public void Draw_RoadGravityWall_DrawsOutlineAndHeightDimension()
         {
-            FutonKagoApplicationData data = new FutonKagoApplicationData
-            {
-                KagoMethod = KagoMethodType.Quadrangle,
-                RetainingWall = RetainingWallType.Gravity,
-                CompressiveEvaluateMethod = ReferencesBookType.Dourodokou,
-                OverturningEvaluateMethod = ReferencesBookType.Dourodokou,
-                BearingCapacityEvaluateMethod = ReferencesBookType.Dourodokou,
-                H1 = 2.0,
-                N1 = 0.5,
-                B1 = 1.0,
-                GammaC = 18,
-            };
+            FutonKagoApplicationData data = FutonKagoCalculatorTests.Quadrangle(RetainingWallType.Gravity, ReferencesBookType.Dourodokou);
             new FutonKagoCalculator().Calc(data);
             Cr5gen gcr5 = new Cr5gen(50);
 
