@@ -106,13 +106,7 @@ namespace Dorlevel.Drawing.Entities
 
         public override void Draw(Graphics g, EnLayer layer)
         {
-            float scale = 1;
-            float length = (float)(Math.Abs(P2.X - P1.X) * layer.ScreenScale);
-            float width = g.MeasureString(Text, Font).Width;
-            if (AutoFontSize && width > length && length > 0)
-            {
-                scale = length / width;
-            }
+            float scale = AutoFontSize ? FitScale(g, Text, Font, Math.Abs(P2.X - P1.X) * layer.ScreenScale) : 1;
             DrawDimension(g, layer, new Vector(P1.X, Y), new Vector(P2.X, Y), 0, new PointF(0, -1), scale);
         }
     }

@@ -47,6 +47,15 @@ namespace Dorlevel.Drawing.Entities
             }
         }
 
+        /// <summary>
+        /// 文字を画面上の幅 maxWidth に収める縮尺（0 以下は制限なし）
+        /// </summary>
+        protected static float FitScale(Graphics g, string text, Font font, double maxWidth)
+        {
+            float width = g.MeasureString(text, font).Width;
+            return maxWidth > 0 && width > maxWidth ? (float)(maxWidth / width) : 1;
+        }
+
         protected static PointF[] ToScreen(EnLayer layer, IList<Vector> points)
         {
             PointF[] screen = new PointF[points.Count];
@@ -147,13 +156,7 @@ namespace Dorlevel.Drawing.Entities
 
         public override void Draw(Graphics g, EnLayer layer)
         {
-            float scale = 1;
-            float width = g.MeasureString(Text, Font).Width;
-            if (MaxTextWidthOnPaper > 0 && width > MaxTextWidthOnPaper)
-            {
-                scale = (float)(MaxTextWidthOnPaper / width);
-            }
-            DrawText(g, Text, Font, Brush, layer.ToScreen(Location), (float)Angle, Alignment, LineAlignment, scale);
+            DrawText(g, Text, Font, Brush, layer.ToScreen(Location), (float)Angle, Alignment, LineAlignment, FitScale(g, Text, Font, MaxTextWidthOnPaper));
         }
     }
 }
