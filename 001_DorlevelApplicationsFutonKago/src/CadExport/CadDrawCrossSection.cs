@@ -809,7 +809,7 @@ namespace Dorlevel.Applications.FutonKago.CadExport
 
             // The leader starts inside the lowest row, a quarter block in from its right end and a
             // quarter block up.
-            double arrowPosX = m_ox + m_data.RowN[0] * m_data.B - m_data.B / 4;
+            double arrowPosX = m_ox + initColm * m_data.B - m_data.B / 4;
             double arrowPosY = m_oy + m_data.H / 4;
 
             double arrowStrH = arrowPosY + (0.1875 + 0);
