@@ -499,7 +499,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             {
                 calculatePwPoints();
             }
-            return _pwh1Points;
+            return _pwv1Points;
         }
         private List<Vector> getPwv2()
         {
@@ -1732,8 +1732,8 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 string.Format("x={0}", resultData.EachRow[0].Doatsu.XArm * 1000),
                 DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
-            dimensionLine65.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
-            dimensionLine65.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
+            dimensionLine66.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
+            dimensionLine66.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
             layer.Add(dimensionLine66);
 
             // 追加分土圧表記修正。
@@ -1868,8 +1868,8 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     Vector pt66 = new Vector(pt65.X, 0);
                     EnVerticalDimensionLine dimensionLine17 = new EnVerticalDimensionLine(pt66, pt65, pt66.X + 30 / ScreenScale / PaperScreen, string.Format("y2={0}", midRight2.Y * 1000), DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
-                    dimensionLine15.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
-                    dimensionLine15.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
+                    dimensionLine17.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
+                    dimensionLine17.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
 
                     layer.Add(dimensionLine17);
 
