@@ -379,7 +379,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                         if (floor < values.N)
                         {
                             kago = new KagoWeight();
-                            double partialHeight = (double)(posh2 - values.H * floor);
+                            double partialHeight = posh2 - values.H * floor;
 
                             kago.InWaterArea = MathUtils.RoundOff(((posh2 - values.H * floor) * values.B * values.RowN[floor]), DECIMAL_DIGITS);
                             kago.InWaterForce = MathUtils.RoundOff(kago.InWaterArea * values.GammaCW, DECIMAL_DIGITS);
@@ -416,13 +416,12 @@ namespace Dorlevel.Applications.FutonKago.Calc
                         SubTotalKagoWeight sub = new SubTotalKagoWeight();
 
                         KagoWeight kago = new KagoWeight();
-                        double posh22 = values.H2;
 
                         int floor = Math.Min((int)Math.Floor(posh2 / values.H), values.N);
                         // floorhinosei is the tier count below the back water level H2. It applies
                         // to the rear columns only, so the front and rear may split at different
                         // tiers.
-                        int floorhinosei = Math.Min((int)Math.Floor(posh22 / values.H), values.N);
+                        int floorhinosei = Math.Min((int)Math.Floor(values.H2 / values.H), values.N);
 
                         List<KagoWeight> upperList;
 
@@ -442,7 +441,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
 
                         if (floor < values.N)
                         {
-                            double partialHeight = (double)(posh2 - values.H * floor);
+                            double partialHeight = posh2 - values.H * floor;
 
                             kago = new KagoWeight();
                             kago.InWaterArea = MathUtils.RoundOff(((posh2 - values.H * floor) * values.B), DECIMAL_DIGITS);
@@ -489,16 +488,16 @@ namespace Dorlevel.Applications.FutonKago.Calc
 
                         if (floorhinosei < values.N)
                         {
-                            double partialHeight = (double)(posh22 - values.H * floorhinosei);
+                            double partialHeight = values.H2 - values.H * floorhinosei;
 
                             kago = new KagoWeight();
 
-                            kago.InWaterArea = MathUtils.RoundOff(((posh22 - values.H * floorhinosei) * values.B * (values.RowN[floorhinosei] - 1)), DECIMAL_DIGITS);
+                            kago.InWaterArea = MathUtils.RoundOff(((values.H2 - values.H * floorhinosei) * values.B * (values.RowN[floorhinosei] - 1)), DECIMAL_DIGITS);
                             kago.InWaterForce = MathUtils.RoundOff(kago.InWaterArea * values.GammaCW, DECIMAL_DIGITS);
                             kago.InWaterArm = values.RetainingWall == RetainingWallType.Leaning ? MathUtils.RoundOff((values.B + values.N1 * values.H * floorhinosei + (values.RowN[floorhinosei] - 1) * values.B / 2.0 + (partialHeight / 2) * values.N1), DECIMAL_DIGITS) : MathUtils.RoundOff((values.B + (values.RowN[0] - 1) * values.B / 2.0), DECIMAL_DIGITS);
                             kago.InWaterMoment = MathUtils.RoundOff(kago.InWaterForce * kago.InWaterArm, DECIMAL_DIGITS);
 
-                            kago.OnWaterArea = MathUtils.RoundOff(((values.H * (floorhinosei + 1) - posh22) * values.B * (values.RowN[floorhinosei] - 1)), DECIMAL_DIGITS);
+                            kago.OnWaterArea = MathUtils.RoundOff(((values.H * (floorhinosei + 1) - values.H2) * values.B * (values.RowN[floorhinosei] - 1)), DECIMAL_DIGITS);
                             kago.OnWaterForce = MathUtils.RoundOff(kago.OnWaterArea * values.GammaC, DECIMAL_DIGITS);
                             kago.OnWaterArm = values.RetainingWall == RetainingWallType.Leaning ? MathUtils.RoundOff((values.B + values.N1 * values.H * floorhinosei + values.N1 * partialHeight + (values.RowN[floorhinosei] - 1) * values.B / 2.0 + ((values.H - partialHeight) / 2) * values.N1), DECIMAL_DIGITS) : MathUtils.RoundOff((values.B + (values.RowN[0] - 1) * values.B / 2.0), DECIMAL_DIGITS);
                             kago.OnWaterMoment = MathUtils.RoundOff(kago.OnWaterForce * kago.OnWaterArm, DECIMAL_DIGITS);
@@ -615,7 +614,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                     Vector p1;
                     Vector p2;
 
-                    int num;
+                    int trialCount;
 
                     Vector direction;
 
@@ -630,7 +629,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                     p1 = new Vector(MathUtils.RoundOff(upperPoint.X + values.Bt, DECIMAL_DIGITS), values.H1);
                     p2 = new Vector(MathUtils.RoundOff(p1.X + values.H0 * values.N2, DECIMAL_DIGITS), values.H1 + values.H0);
 
-                    num = 0;
+                    trialCount = 0;
 
                     switch (values.RetainingWall)
                     {
@@ -650,11 +649,11 @@ namespace Dorlevel.Applications.FutonKago.Calc
                     // The trial count covers Phi up to omega (90 degrees, or 90 + Alpha for
                     // leaning). For example, Phi = 30 and pitch 1 give 61 trials. The count is
                     // forced to at least 1 so the list is never empty.
-                    num = (int)(Math.Floor((omega - values.Phi) / values.KusabiPitch) + 1);
+                    trialCount = (int)(Math.Floor((omega - values.Phi) / values.KusabiPitch) + 1);
 
-                    num = Math.Max(num, 1);
+                    trialCount = Math.Max(trialCount, 1);
 
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < trialCount; i++)
                     {
                         KusabiDoatsu doatu = new KusabiDoatsu();
                         double od = values.Phi + i * values.KusabiPitch; // omega
@@ -712,7 +711,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                         {
                             onwaterpoly.Add((Vector)DeepCopyUtils.DeepCopy(p1));
 
-                            Vector a = (Vector)DeepCopyUtils.DeepCopy(new Vector(values.B2, 0));
+                            Vector a = new Vector(values.B2, 0);
                             Vector b = new Vector(values.B2 + values.B2 * Math.Cos(radian), values.B2 * Math.Sin(radian));
                             onwaterpoly.Add(GeoUtils.GetIntersection(p1, p2, a, b));
                             onwaterpoly.Add(new Vector(values.B2 + posh / Math.Tan(radian), posh));
@@ -777,9 +776,9 @@ namespace Dorlevel.Applications.FutonKago.Calc
 
                         // Positive Alpha caps the slip angle at 90 degrees. Negative Alpha
                         // (leaning back) lowers the cap to 90 + Alpha.
-                        num = (int)(Math.Floor(((result.EachRow[floor].Alpha < 0 ? 90 + result.EachRow[floor].Alpha : 90) - values.Phi) / values.KusabiPitch) + 1);
+                        trialCount = (int)(Math.Floor(((result.EachRow[floor].Alpha < 0 ? 90 + result.EachRow[floor].Alpha : 90) - values.Phi) / values.KusabiPitch) + 1);
 
-                        num = Math.Max(num, 1);
+                        trialCount = Math.Max(trialCount, 1);
 
                         upperPoint = result.EachRow[floor].TopRetainingWallBackPoints;
                         p1 = new Vector(upperPoint.X + values.Bt, upperPoint.Y);
@@ -787,7 +786,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
 
                         Vector intersectionPoint = GeoUtils.GetIntersection(new Vector(0, posh_bottom), new Vector(1, posh_bottom), result.EachRow[floor].TopRetainingWallBackPoints, result.EachRow[floor].BottomRetainingWallBackPoints);
 
-                        for (int i = 0; i < num; i++)
+                        for (int i = 0; i < trialCount; i++)
                         {
                             KusabiDoatsu doatu = new KusabiDoatsu();
                             double od = values.Phi + i * values.KusabiPitch;
@@ -989,10 +988,10 @@ namespace Dorlevel.Applications.FutonKago.Calc
                         totalWaterPressure.BackHorizontalPolygon = new Polygon();
                         // The back pressure acts at the rearmost point of the bottom tier's back
                         // face, whichever end is further back.
-                        double relavingWallBackPos = Math.Max(result.EachRow[0].BottomRetainingWallBackPoints.X, result.EachRow[0].TopRetainingWallBackPoints.X);
-                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(relavingWallBackPos, 0));
-                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(relavingWallBackPos, posh));
-                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(relavingWallBackPos + posh, 0));
+                        double retainingWallBackPos = Math.Max(result.EachRow[0].BottomRetainingWallBackPoints.X, result.EachRow[0].TopRetainingWallBackPoints.X);
+                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(retainingWallBackPos, 0));
+                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(retainingWallBackPos, posh));
+                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(retainingWallBackPos + posh, 0));
 
                         totalWaterPressure.BackHorizontalForce = MathUtils.RoundOff(totalWaterPressure.BackHorizontalPolygon.GetArea() * values.GammaW, DECIMAL_DIGITS);
                         totalWaterPressure.BackYArm = MathUtils.RoundOff(posh / 3, DECIMAL_DIGITS);
@@ -1013,7 +1012,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                         WaterPressureType totalWaterPressure = new WaterPressureType();
                         // Water depth is measured from the base of tier i and clamped to 0 once
                         // the tier is above water.
-                        double posh = MathUtils.RoundOff(values.Hd + values.Df - (double)i * values.H, DECIMAL_DIGITS);
+                        double posh = MathUtils.RoundOff(values.Hd + values.Df - i * values.H, DECIMAL_DIGITS);
                         if (posh < 0)
                         {
                             posh = 0;
@@ -1022,7 +1021,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                         double posh2;
                         if (values.ConsidersWaterShield)
                         {
-                            posh2 = MathUtils.RoundOff(values.H2 - (double)i * values.H, DECIMAL_DIGITS);
+                            posh2 = MathUtils.RoundOff(values.H2 - i * values.H, DECIMAL_DIGITS);
                         }
                         else
                         {
@@ -1138,13 +1137,13 @@ namespace Dorlevel.Applications.FutonKago.Calc
                         totalWaterPressure.BackHorizontalPolygon = new Polygon();
                         // The back horizontal position always uses tier 0's back face, for every
                         // tier i.
-                        double relavingWallBackPos = (values.RetainingWall == RetainingWallType.Gravity)
+                        double retainingWallBackPos = (values.RetainingWall == RetainingWallType.Gravity)
                                   ? Math.Max(result.EachRow[0].BottomRetainingWallBackPoints.X, result.EachRow[0].TopRetainingWallBackPoints.X)
                                   : MathUtils.RoundOff(Math.Max(result.EachRow[0].BottomRetainingWallBackPoints.X - values.H * values.N1, result.EachRow[0].TopRetainingWallBackPoints.X - values.H * values.N1), DECIMAL_DIGITS);
 
-                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(relavingWallBackPos, 0));
-                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(relavingWallBackPos, posh2));
-                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(relavingWallBackPos + posh2, 0));
+                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(retainingWallBackPos, 0));
+                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(retainingWallBackPos, posh2));
+                        totalWaterPressure.BackHorizontalPolygon.Add(new Vector(retainingWallBackPos + posh2, 0));
 
                         totalWaterPressure.BackHorizontalForce = MathUtils.RoundOff(totalWaterPressure.BackHorizontalPolygon.GetArea() * values.GammaW, DECIMAL_DIGITS);
                         totalWaterPressure.BackYArm = MathUtils.RoundOff(posh2 / 3, DECIMAL_DIGITS);
@@ -1205,7 +1204,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
 
                         // The exposed flow depth on tier i starts at the higher of the riverbed Df
                         // and the tier base.
-                        double hglow = (values.Df > (double)i * values.H) ? values.Df : (double)i * values.H;
+                        double hglow = (values.Df > i * values.H) ? values.Df : i * values.H;
 
                         double waterLevel = MathUtils.RoundOff(values.Hd + values.Df, DECIMAL_DIGITS);
                         double posh2 = MathUtils.RoundOff(waterLevel - hglow, DECIMAL_DIGITS);
@@ -1217,7 +1216,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                         fluid.FrontForce = MathUtils.RoundOff(-0.5 * values.Rho * posh2 * values.Cd * values.Vd1 * values.Vd1, DECIMAL_DIGITS);
                         // The arm is the centre of the wetted band, measured from this tier's
                         // base.
-                        fluid.FrontYArm = MathUtils.RoundOff(waterLevel - 0.5 * posh2 - (double)i * values.H, DECIMAL_DIGITS);
+                        fluid.FrontYArm = MathUtils.RoundOff(waterLevel - 0.5 * posh2 - i * values.H, DECIMAL_DIGITS);
 
                         fluid.FrontOverturningMoment = MathUtils.RoundOff(fluid.FrontForce.Value * fluid.FrontYArm.Value, DECIMAL_DIGITS);
 
@@ -1234,7 +1233,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                             }
 
                             fluid.BackForce = MathUtils.RoundOff(0.5 * values.Rho * posh3 * values.Cd * values.Vd2 * values.Vd2, DECIMAL_DIGITS);
-                            fluid.BackYArm = MathUtils.RoundOff(backWaterLevel - 0.5 * posh3 - (double)i * values.H, DECIMAL_DIGITS);
+                            fluid.BackYArm = MathUtils.RoundOff(backWaterLevel - 0.5 * posh3 - i * values.H, DECIMAL_DIGITS);
 
                             fluid.BackOverturningMoment = MathUtils.RoundOff(fluid.BackForce.Value * fluid.BackYArm.Value, DECIMAL_DIGITS);
 
@@ -1264,9 +1263,9 @@ namespace Dorlevel.Applications.FutonKago.Calc
             {
                 case KagoMethodType.Quadrangle:
                     {
-                        Vector retainigWallTop = new Vector(values.H1 * values.N1 + values.B1, values.H1);
+                        Vector retainingWallTop = new Vector(values.H1 * values.N1 + values.B1, values.H1);
 
-                        result.EachRow[0].TopRetainingWallBackPoints = new Vector(MathUtils.RoundOff(retainigWallTop.X, DECIMAL_DIGITS), MathUtils.RoundOff(retainigWallTop.Y, DECIMAL_DIGITS));
+                        result.EachRow[0].TopRetainingWallBackPoints = new Vector(MathUtils.RoundOff(retainingWallTop.X, DECIMAL_DIGITS), MathUtils.RoundOff(retainingWallTop.Y, DECIMAL_DIGITS));
                         result.EachRow[0].BottomRetainingWallBackPoints = new Vector(values.B2, 0);
 
                         switch (values.RetainingWall)
@@ -1288,11 +1287,11 @@ namespace Dorlevel.Applications.FutonKago.Calc
                     {
                         for (int i = 0; i < values.N; i++)
                         {
-                            Vector retaings = values.RetainingWall == RetainingWallType.Leaning ?
-                        new Vector((double)(values.N - i) * (values.H * values.N1) + values.B1, (double)(values.N - i) * values.H) :
-                        new Vector((double)(values.N - 1 - i) * (values.H * values.N1) + values.B1, (double)(values.N - i) * values.H);
+                            Vector retainingWallTop = values.RetainingWall == RetainingWallType.Leaning ?
+                        new Vector((values.N - i) * (values.H * values.N1) + values.B1, (values.N - i) * values.H) :
+                        new Vector((values.N - 1 - i) * (values.H * values.N1) + values.B1, (values.N - i) * values.H);
 
-                            result.EachRow[i].TopRetainingWallBackPoints = new Vector(MathUtils.RoundOff(retaings.X, DECIMAL_DIGITS), MathUtils.RoundOff(retaings.Y, DECIMAL_DIGITS));
+                            result.EachRow[i].TopRetainingWallBackPoints = new Vector(MathUtils.RoundOff(retainingWallTop.X, DECIMAL_DIGITS), MathUtils.RoundOff(retainingWallTop.Y, DECIMAL_DIGITS));
 
                             Vector direction;
 
@@ -1318,7 +1317,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                                 }
                                 else
                                 {
-                                    direction = new Vector(retaings.X, 0);
+                                    direction = new Vector(retainingWallTop.X, 0);
                                 }
                             }
                             else
@@ -1336,9 +1335,9 @@ namespace Dorlevel.Applications.FutonKago.Calc
 
                             // Projects the line through the top point and direction onto y = 0 to
                             // get the bottom back point.
-                            Vector vector = GeoUtils.GetIntersection(retaings, direction, new Vector(0, 0), new Vector(1, 0));
+                            Vector vector = GeoUtils.GetIntersection(retainingWallTop, direction, new Vector(0, 0), new Vector(1, 0));
                             result.EachRow[i].BottomRetainingWallBackPoints = new Vector(MathUtils.RoundOff(vector.X, DECIMAL_DIGITS), MathUtils.RoundOff(vector.Y, DECIMAL_DIGITS));
-                            result.EachRow[i].Alpha = MathUtils.RoundOff(MathUtils.ToDegrees((retaings - vector).Angle - (Math.PI / 2)), DECIMAL_DIGITS);
+                            result.EachRow[i].Alpha = MathUtils.RoundOff(MathUtils.ToDegrees((retainingWallTop - vector).Angle - (Math.PI / 2)), DECIMAL_DIGITS);
                         }
                     }
                     break;
@@ -1381,7 +1380,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
 
                     total.TotalVerticalForce = MathUtils.RoundOff(total.TotalVerticalForce + total.SoilVerticalForce, DECIMAL_DIGITS);
                     total.TotalResistingMoment = MathUtils.RoundOff(total.TotalResistingMoment + total.SoilResistingMoment, DECIMAL_DIGITS);
-                    total.TotalHorizontalForce = MathUtils.RoundOff(total.TotalHorizontalForce + total.SoilHorizontalForce, DECIMAL_DIGITS); ;
+                    total.TotalHorizontalForce = MathUtils.RoundOff(total.TotalHorizontalForce + total.SoilHorizontalForce, DECIMAL_DIGITS);
                     total.TotalOverturningMoment = MathUtils.RoundOff(total.TotalOverturningMoment + total.SoilOverturningMoment, DECIMAL_DIGITS);
                 }
 
@@ -1479,11 +1478,11 @@ namespace Dorlevel.Applications.FutonKago.Calc
         {
             // Quadrangle walls check only EachRow[0]. Futon walls check each tier with its own
             // width.
-            int num = 1;
+            int rowCount = 1;
             if (values.KagoMethod == KagoMethodType.Futon)
             {
-                num = values.N;
-                for (int i = 0; i < num; i++)
+                rowCount = values.N;
+                for (int i = 0; i < rowCount; i++)
                 {
                     result.EachRow[i].B = MathUtils.RoundOff(values.B * values.RowN[i], DECIMAL_DIGITS);
                 }
@@ -1498,7 +1497,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
             switch (values.OverturningEvaluateMethod)
             {
                 case ReferencesBookType.Dourodokou:
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < rowCount; i++)
                     {
                         // A back-leaning wall is checked by D > B/2, with the resultant behind the
                         // centre. Otherwise |E| <= B/6, the middle third.
@@ -1520,7 +1519,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
 
                     break;
                 case ReferencesBookType.Jakago:
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < rowCount; i++)
                     {
                         double overturning = Math.Abs(result.EachRow[i].Total.TotalOverturningMoment);
                         // Zero overturning moment gives an infinite factor whose sign follows the
@@ -1553,7 +1552,7 @@ namespace Dorlevel.Applications.FutonKago.Calc
                 case ReferencesBookType.Donou:
                 case ReferencesBookType.Rubblenet:
 
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < rowCount; i++)
                     {
                         // With earth pressure, or for leaning walls, the signed E is compared with
                         // B/3, so any eccentricity toward the back passes.
@@ -1738,18 +1737,16 @@ namespace Dorlevel.Applications.FutonKago.Calc
                     break;
 
                 case ReferencesBookType.Jakago:
-                    double B2 = values.B2;
-
                     // Outside the middle third this method takes 2V/B, not the triangle formula.
                     if (Math.Abs(E) <= values.B2 / 6)
                     {
-                        result.Bearing.q1 = MathUtils.Ceiling(V / B2 * (1 + 6 * E / B2), 0.001);
-                        result.Bearing.q2 = MathUtils.Ceiling(V / B2 * (1 - 6 * E / B2), 0.001);
+                        result.Bearing.q1 = MathUtils.Ceiling(V / B * (1 + 6 * E / B), 0.001);
+                        result.Bearing.q2 = MathUtils.Ceiling(V / B * (1 - 6 * E / B), 0.001);
                         result.Bearing.QMax = Math.Max(result.Bearing.q1, result.Bearing.q2);
                     }
                     else
                     {
-                        result.Bearing.QMax = MathUtils.Ceiling(2 * V / B2, 0.001);
+                        result.Bearing.QMax = MathUtils.Ceiling(2 * V / B, 0.001);
                     }
                     result.Bearing.Safe = result.Bearing.QMax <= values.SmallQa;
 
@@ -1970,11 +1967,11 @@ namespace Dorlevel.Applications.FutonKago.Calc
                 values.kagoStandardName = "H" + (values.H * 1000).ToString() + "×B" + (values.B * 1000).ToString() + "×L" + (values.L * 1000).ToString();
                 // Basket count = total baskets per section * 10 / basket length L, rounded to one
                 // decimal. For example, 9 baskets and L = 2 give 45.
-                double tmpKiso = MathUtils.RoundOff((((double)(values.RowN.Sum()) * 10) / values.L), DECIMAL_DIGITS - 2);
-                values.kagoNumber = tmpKiso.ToString();
+                double kagoCount = MathUtils.RoundOff(values.RowN.Sum() * 10 / values.L, DECIMAL_DIGITS - 2);
+                values.kagoNumber = kagoCount.ToString();
                 if (values.ReferenceBook == ReferencesBookType.Rubblenet)
                 {
-                    values.kagoContentsNumber = MathUtils.RoundOff(tmpKiso * values.m3PerKago, DECIMAL_DIGITS).ToString();
+                    values.kagoContentsNumber = MathUtils.RoundOff(kagoCount * values.m3PerKago, DECIMAL_DIGITS).ToString();
                 }
                 else
                 {
