@@ -93,13 +93,13 @@ namespace Dorlevel.Applications.FutonKago.CadExport
             m_oy = oy;
             m_linetype = linetype;
             // Dimension lines above the wall share this height, one unit above the drawing, and
-            // the title at line 101 sits one unit higher still. It depends on the height from
+            // the title sits one unit higher still. It depends on the height from
             // CalcSize, so CalcSize must run first.
             workDimLineH = m_oy + height + 1;
 
 			this.drawWall();
             this.drawGroundRightSide();
-            this.drawGrapundLeftSide();
+            this.drawGroundLeftSide();
             this.drawWaterLeft();
             this.drawWaterRight();
 
@@ -198,8 +198,8 @@ namespace Dorlevel.Applications.FutonKago.CadExport
 						case RetainingWallType.Gravity:
 							// The bottom row of a gravity block wall holds TopN+N-1 blocks, one
 							// fewer per row going up. For example, TopN=2 and N=3 give 4, 3, 2.
-							int topN = (m_data.TopN + m_data.N - 1);
-							width = topN * m_data.B;
+							int bottomN = m_data.TopN + m_data.N - 1;
+							width = bottomN * m_data.B;
 							height = m_data.H1;
 							return true;
 						case RetainingWallType.Leaning:
@@ -718,7 +718,7 @@ namespace Dorlevel.Applications.FutonKago.CadExport
             double arrowPosX = m_ox + m_data.RowN[0] * m_data.B - m_data.B / 4;
             double arrowPosY = m_oy + m_data.H / 4;
             
-            double arrowStrH = arrowPosY + (0.1875 + 0);      // 文字サイズの6.25％が引き出し線立ち上がりの高さ（基本は18mを文字高さ3mm, すなわち６０００倍を基本としている）
+            double arrowStrH = arrowPosY + 0.1875;      // 文字サイズの6.25％が引き出し線立ち上がりの高さ（基本は18mを文字高さ3mm, すなわち６０００倍を基本としている）
             m_gcr5.CreateArrow(m_data.kagoTypeName, STRSIZE, STRSIZE, 0.0);
             m_gcr5.AddPoint(arrowPosX, arrowPosY);
             m_gcr5.AddPoint(arrowPosX + 0.75, arrowPosY + (0.1875));
@@ -812,7 +812,7 @@ namespace Dorlevel.Applications.FutonKago.CadExport
             double arrowPosX = m_ox + initColm * m_data.B - m_data.B / 4;
             double arrowPosY = m_oy + m_data.H / 4;
 
-            double arrowStrH = arrowPosY + (0.1875 + 0);
+            double arrowStrH = arrowPosY + 0.1875;
             m_gcr5.CreateArrow(m_data.kagoTypeName, STRSIZE, STRSIZE, 0.0);
             m_gcr5.AddPoint(arrowPosX, arrowPosY);
             m_gcr5.AddPoint(arrowPosX + 0.75, arrowPosY + (0.1875));
@@ -954,7 +954,7 @@ namespace Dorlevel.Applications.FutonKago.CadExport
         /// <summary>
         /// 地盤左岸を図面に描く
         /// </summary>
-        private void drawGrapundLeftSide()
+        private void drawGroundLeftSide()
         {
             m_gcr5.SetPropLayer(1);
             m_gcr5.SetPropLineType(m_linetype[1]);
@@ -1092,7 +1092,7 @@ namespace Dorlevel.Applications.FutonKago.CadExport
 
             // 寸法
             m_gcr5.DrawSizeLineV(
-                water2.X / 1, this.m_oy / 1, (this.m_oy + h) / 1,
+                water2.X, this.m_oy, this.m_oy + h,
                 -0.75,
                 DimensionTextUnit.Meter, DEGITNUM);
         }
