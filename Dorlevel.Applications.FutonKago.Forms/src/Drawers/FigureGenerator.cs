@@ -720,7 +720,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             {
                 // Twice the normal margin plus the water strip keeps H1 clear of the Df/Hd
                 // dimension lines.
-                leftMargin = 40 * 2 + this.WaterLeftWidth;
+                leftMargin = DimensionLineMargin * 2 + this.WaterLeftWidth;
             }
 
             // 「Ｈ1」の寸法線を入れる
@@ -729,7 +729,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             string dimensionLineText = isForReport ? "H1={0}" : "{0}";
             EnVerticalDimensionLine dimensionLine = new EnVerticalDimensionLine(
                 p0, p1, -leftMargin / ScreenScale / PaperScreen, 
-                string.Format(string.Format(dimensionLineText, (appData.N * appData.H * 1000))), 
+                string.Format(dimensionLineText, (appData.N * appData.H * 1000)), 
                 DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
             dimensionLine.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -745,7 +745,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 Vector topRightBB = kdt.GetBottomRightOfBlock();
                 EnHorizontalDimensionLine dimensionLine3 = new EnHorizontalDimensionLine(
                     topLeftBB, topRightBB, BottomDimensionLineMargin1 / ScreenScale / PaperScreen, 
-                    string.Format(string.Format(BtxDimensionLineText, (topRightBB.X * 1000))), 
+                    string.Format(BtxDimensionLineText, (topRightBB.X * 1000)), 
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 dimensionLine3.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -802,7 +802,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             int leftDimensionLineMargin = DimensionLineMargin;
             if (appData.ConsidersFrontWater)
             {
-                leftDimensionLineMargin = 40 * 2 + this.WaterLeftWidth;
+                leftDimensionLineMargin = DimensionLineMargin * 2 + this.WaterLeftWidth;
             }
 
             // 「Ｈ１」の寸法線を入れる
@@ -853,15 +853,15 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             if (!isForReport)
             {
                 string slopeDimensionLineText = isForReport ? "1 : {0:0.00}（N1）" : "1 : {0:0.00}";
-                Vector ovg = kagoPoints[0];
-                Vector ivt = kagoPoints[1];
+                Vector outerPointBottom = kagoPoints[0];
+                Vector innerPointTop = kagoPoints[1];
                 EnFixedFontSizeText slopeTextLine = new EnFixedFontSizeText(
                     string.Format(slopeDimensionLineText, _applicationData.Value.N1), 
-                    Vector.Middle(ovg, ivt),
+                    Vector.Middle(outerPointBottom, innerPointTop),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"));
                 slopeTextLine.Alignment = StringAlignment.Center;
                 slopeTextLine.LineAlignment = StringAlignment.Near;
-                slopeTextLine.Angle = -MathUtils.ToDegrees((ivt - ovg).Angle);
+                slopeTextLine.Angle = -MathUtils.ToDegrees((innerPointTop - outerPointBottom).Angle);
                 layer.Add(slopeTextLine);
             }
         }
@@ -963,7 +963,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 // label. The labelled version is in AddBackSoilDimensionLineLayer.
                 EnSurchargeLoad surchargeDimensionLine = EnSurchargeLoad.CreateInEvenIntervlalsMode2(
                     a, b, 
-                    string.Format(string.Format(surchargeDimensionLineText, (_applicationData.Value.Q))), 
+                    string.Format(surchargeDimensionLineText, (_applicationData.Value.Q)), 
                     (20 / ScreenScale * PaperScreen), (20 / ScreenScale * PaperScreen), 20, 
                     DrawTools2.GetPen("上載荷重ペン"), DrawTools2.GetPen("上載荷重矢印ペン"), DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("上載荷重ブラシ"));
                 // The right arrow closes only when L2 ends the load. Otherwise the load runs to
@@ -983,7 +983,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             int leftDisMarginCount = DimensionLineMargin;
             if (appData.ConsidersFrontWater)
             {
-                leftDisMarginCount = 40 * 2 + this.WaterLeftWidth;
+                leftDisMarginCount = DimensionLineMargin * 2 + this.WaterLeftWidth;
             }
             if (l2Visible && qVisible)
             {
@@ -998,7 +998,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     + new Vector(0, qVisible ? QDimensionLineMargin2 / ScreenScale / PaperScreen : 0);
                 EnHorizontalDimensionLine dimensionLine1 = new EnHorizontalDimensionLine(
                     p23b, p24, upperPoints[3].Y + (QDimensionLineMargin + 40 + 25) / ScreenScale / PaperScreen,
-                    string.Format(string.Format(l2DimensionLineText, (appData.L2 * 1000))), 
+                    string.Format(l2DimensionLineText, (appData.L2 * 1000)), 
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 dimensionLine1.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -1014,7 +1014,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 Vector b = upperPoints[3];
                 EnVerticalDimensionLine dimensionLine2 = new EnVerticalDimensionLine(
                     a, b, -1 * leftDisMarginCount / ScreenScale / PaperScreen, 
-                    string.Format(string.Format(h0LineText, (appData.H0 * 1000))), 
+                    string.Format(h0LineText, (appData.H0 * 1000)), 
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
                 dimensionLine2.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
                 dimensionLine2.DistanceOfTextOnScreen = DrawTools2.Get<double>("寸法線-テキスト離れ");
@@ -1071,7 +1071,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     !l1Visible && qVisible ? QDimensionLineMargin2 / ScreenScale / PaperScreen : 0);
                 EnHorizontalDimensionLine dimensionLine4 = new EnHorizontalDimensionLine(
                     pt39, pt31, upperPoints[3].Y + (QDimensionLineMargin + 40 + (l2Visible ? 25 : 0)) / ScreenScale / PaperScreen,
-                    string.Format(string.Format(BtDimensionLineText, (appData.Bt * 1000))),
+                    string.Format(BtDimensionLineText, (appData.Bt * 1000)),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
                 dimensionLine4.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
                 dimensionLine4.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
@@ -1093,7 +1093,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     p23c, p24b + new Vector(0,
                     qVisible ? QDimensionLineMargin2 / ScreenScale / PaperScreen : 0),
                     upperPoints[3].Y + (QDimensionLineMargin + 40) / ScreenScale / PaperScreen,
-                    string.Format(string.Format(l1DimensionLineText, (appData.L1 * 1000))),
+                    string.Format(l1DimensionLineText, (appData.L1 * 1000)),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
                 dimensionLine5.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
                 dimensionLine5.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
@@ -1118,8 +1118,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 }
 
                 EnSurchargeLoad surchargeDimensionLine = EnSurchargeLoad.CreateInEvenIntervlalsMode2(
-                    p27, p28, string.Format(
-                        string.Format(qDimensionLineText, (_applicationData.Value.Q))), 
+                    p27, p28, string.Format(qDimensionLineText, (_applicationData.Value.Q)), 
                     (20 / ScreenScale * PaperScreen), (20 / ScreenScale * PaperScreen), 
                     20, DrawTools2.GetPen("上載荷重ペン"), DrawTools2.GetPen("上載荷重矢印ペン"), DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("上載荷重ブラシ"));
                 surchargeDimensionLine.CloseRightArrow = l2Visible;
@@ -1199,7 +1198,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                         double wPointsRight = kdt.GetWaterShieldX(this._applicationData.Value.Hd + this._applicationData.Value.Df);
                         // The shield profile from the ground to the front water level, closed back
                         // along the left margin.
-                        List<Vector> wPoints = kdt.GetWaterShildPoints(0, up);
+                        List<Vector> wPoints = kdt.GetWaterShieldPoints(0, up);
                         wPoints.Add(new Vector(wPointsLeft, up));
                         wPoints.Add(new Vector(wPointsLeft, 0));
                         wPoints.Add(wPoints[0]);
@@ -1225,7 +1224,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                             wPointsLeft = _applicationData.Value.ConsidersEarthPressure ? upperPoints[4].X : kdt.GetRightSideX() + FrontFruidLineMarginWidth / ScreenScale / PaperScreen;
                         }
                         
-                        List<Vector> wPoints = kdt.GetWaterShildPoints(0, this._applicationData.Value.H2);
+                        List<Vector> wPoints = kdt.GetWaterShieldPoints(0, this._applicationData.Value.H2);
                         wPoints.Add(new Vector(wPointsLeft, this._applicationData.Value.H2));
                         wPoints.Add(new Vector(wPointsLeft, 0));
                         wPoints.Add(wPoints[0]);
@@ -1236,7 +1235,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     }
 
                     // 遮水シート線
-                    EnPolygon pge = new EnPolygon(kdt.GetWaterShildPoints(0, kdt.GetBlockHeight()), DrawTools2.GetPen("遮水シート線ペン"), DrawTools2.GetBrush("透明ブラシ"));
+                    EnPolygon pge = new EnPolygon(kdt.GetWaterShieldPoints(0, kdt.GetBlockHeight()), DrawTools2.GetPen("遮水シート線ペン"), DrawTools2.GetBrush("透明ブラシ"));
                     layer.Add(pge);
                 }
             }
@@ -1254,10 +1253,10 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             }
             double left = -this.WaterLeftWidth / ScreenScale / PaperScreen;
             double up = this._applicationData.Value.Hd + this._applicationData.Value.Df;
-            int margin = 40;
+            int margin = DimensionLineMargin;
             if (appData.ConsidersFrontWater)
             {
-                margin = 40 + WaterLeftWidth;
+                margin = DimensionLineMargin + WaterLeftWidth;
             }
 
 
@@ -1268,7 +1267,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 EnVerticalDimensionLine drawingFigure = new EnVerticalDimensionLine(
                     new Vector(-margin / ScreenScale / PaperScreen, 0),
                     new Vector(left, l), -margin / ScreenScale / PaperScreen,
-                    string.Format(string.Format(dfh2DimensionLineText, (this._applicationData.Value.Df * 1000))),
+                    string.Format(dfh2DimensionLineText, (this._applicationData.Value.Df * 1000)),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 drawingFigure.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -1283,7 +1282,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 string dfh2DimensionLineText = isForReport ? "Hd={0}" : "{0}";
                 EnVerticalDimensionLine drawingFigure = new EnVerticalDimensionLine(
                     new Vector(left, l), new Vector(left, up), -margin / ScreenScale / PaperScreen,
-                    string.Format(string.Format(dfh2DimensionLineText, (this._applicationData.Value.Hd * 1000))),
+                    string.Format(dfh2DimensionLineText, (this._applicationData.Value.Hd * 1000)),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 drawingFigure.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -1334,7 +1333,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 EnVerticalDimensionLine dimensionLine3 = new EnVerticalDimensionLine(
                     p1, p2,
                     p1.X + (!appData.ConsidersEarthPressure && !isForReport ? H2AssistLineLength / ScreenScale / PaperScreen : 0),
-                    string.Format(string.Format(h2DimensionLineText, (waterShieldHeight * 1000))),
+                    string.Format(h2DimensionLineText, (waterShieldHeight * 1000)),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 dimensionLine3.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -1430,7 +1429,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             KagoDrawingTools kdt = new KagoDrawingTools(appData, resultData);
 
             double dfValue = 0;
-            if (this._applicationData.Value.Df > 0.00001 && this._applicationData.Value.Df > 0.00001)
+            if (this._applicationData.Value.Df > 0.00001)
             {
                 dfValue = this._applicationData.Value.Df;
             }
@@ -1453,8 +1452,8 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             {
                 Vector p0 = new Vector(-FrontFruidLineMarginWidth / ScreenScale / PaperScreen, dfValue);
                 Vector p1 = new Vector(-FrontFruidLineMarginWidth / ScreenScale / PaperScreen, up);
-                Vector p0b = p0 - new Vector(20 / ScreenScale / PaperScreen, 0);
-                Vector p1b = p1 - new Vector(20 / ScreenScale / PaperScreen, 0);
+                Vector p0b = p0 - new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
+                Vector p1b = p1 - new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
                 EnLine lxHeightFluid = new EnLine(p0, p1, DrawTools2.GetPen("流体力線"));
                 layer.Add(lxHeightFluid);
                 EnLine lxHeightFluid3 = new EnLine(p0b, p1b, DrawTools2.GetPen("流体力線"));
@@ -1467,9 +1466,9 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 {
                     // Arrows sit at the centres of the spacings, starting half a spacing above Df.
                     Vector p20 = new Vector(p1b.X, dfValue + (i + 0.5) * ArrowLineMarginHeight / ScreenScale / PaperScreen);
-                    Vector p21 = p20 + new Vector(20 / ScreenScale / PaperScreen, 0);
-                    EnLine lxArrayFluid = new EnLine(p20, p21, DrawTools2.GetPen("流体力矢印"));
-                    layer.Add(lxArrayFluid);
+                    Vector p21 = p20 + new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
+                    EnLine lxArrowFluid = new EnLine(p20, p21, DrawTools2.GetPen("流体力矢印"));
+                    layer.Add(lxArrowFluid);
                 }
 
                 // The back fluid force is shown only without earth pressure. With a shield it also
@@ -1481,8 +1480,8 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 {
                     Vector p0c = new Vector(kdt.GetRightSideX() + BackFruidLineMarginWidth / ScreenScale / PaperScreen, dfValue);
                     Vector p1c = new Vector(kdt.GetRightSideX() + BackFruidLineMarginWidth / ScreenScale / PaperScreen, h2Value);
-                    Vector p0d = p0c + new Vector(20 / ScreenScale / PaperScreen, 0);
-                    Vector p1d = p1c + new Vector(20 / ScreenScale / PaperScreen, 0);
+                    Vector p0d = p0c + new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
+                    Vector p1d = p1c + new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
                     EnLine lxHeightFluid2 = new EnLine(p0c, p1c, DrawTools2.GetPen("流体力線"));
                     layer.Add(lxHeightFluid2);
                     EnLine lxHeightFluid4 = new EnLine(p0d, p1d, DrawTools2.GetPen("流体力線"));
@@ -1491,8 +1490,8 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     for (int i = 0; i < c2; i++)
                     {
                         Vector p30 = new Vector(p1c.X, p0c.Y + (i + 0.5) * ArrowLineMarginHeight / ScreenScale / PaperScreen);
-                        EnLine lxArrayFluid2 = new EnLine(p30 + new Vector(20 / ScreenScale / PaperScreen, 0), p30, DrawTools2.GetPen("流体力矢印"));
-                        layer.Add(lxArrayFluid2);
+                        EnLine lxArrowFluid2 = new EnLine(p30 + new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0), p30, DrawTools2.GetPen("流体力矢印"));
+                        layer.Add(lxArrowFluid2);
                     }
                 }
             }
@@ -1742,7 +1741,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             // Bq is shown only when it is above 1e-5, measured from the load start at L1.
             if (0.00001 < resultData.EachRow[0].Doatsu.MaxDoatsu().Bq) // 一応表示
             {
-                string bqtext = string.Format(string.Format("Bq={0}", resultData.EachRow[0].Doatsu.MaxDoatsu().Bq * 1000));
+                string bqtext = string.Format("Bq={0}", resultData.EachRow[0].Doatsu.MaxDoatsu().Bq * 1000);
 
                 Vector a1 = this._backSoilUpperPoints[3] + new Vector(appData.L1, 0) + 
                     new Vector(0, qVisible ? QDimensionLineMargin2 / ScreenScale / PaperScreen : 0);
@@ -1781,7 +1780,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 EnVerticalDimensionLine drawingFigure = new EnVerticalDimensionLine(
                     new Vector(left, 0),
                     new Vector(left, up), left - 90 / ScreenScale / PaperScreen,
-                    string.Format(string.Format("{0}={1}", 0 < this._applicationData.Value.Df ? "Hd+Df" : "Hd", (this._applicationData.Value.Df + this._applicationData.Value.Hd) * 1000)),
+                    string.Format("{0}={1}", 0 < this._applicationData.Value.Df ? "Hd+Df" : "Hd", (this._applicationData.Value.Df + this._applicationData.Value.Hd) * 1000),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 drawingFigure.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -1789,7 +1788,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 layer.Add(drawingFigure);
             }
             double df = 0;
-            if (this._applicationData.Value.Df > 0.00001 && this._applicationData.Value.Df > 0.00001)
+            if (this._applicationData.Value.Df > 0.00001)
             {
                 df = this._applicationData.Value.Df;
 
@@ -1812,7 +1811,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 EnVerticalDimensionLine dimensionLine8 = new EnVerticalDimensionLine(
                     new Vector(left, 0), 
                     new Vector(left, df), left - DimensionLineMarginForFluid / ScreenScale / PaperScreen,
-                    string.Format(string.Format("Df={0}", (this._applicationData.Value.Df * 1000))), 
+                    string.Format("Df={0}", (this._applicationData.Value.Df * 1000)), 
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 dimensionLine8.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -1823,18 +1822,18 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
             {
                 Vector p0 = new Vector(-FrontFruidLineMarginWidth / ScreenScale / PaperScreen, df);
                 Vector p1 = new Vector(-FrontFruidLineMarginWidth / ScreenScale / PaperScreen, up);
-                Vector p0b = p0 - new Vector(20 / ScreenScale / PaperScreen, 0);
-                Vector p1b = p1 - new Vector(20 / ScreenScale / PaperScreen, 0);
+                Vector p0b = p0 - new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
+                Vector p1b = p1 - new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
                 // D1 marks the mid-height of the front fluid range. y1 below is that height in
                 // millimetres, for example Df=0.5 and Hd=1.0 give 1000.
                 Vector mid = Vector.Middle(p0b, p1b);
                 Vector midRight = mid - new Vector(20 / ScreenScale / PaperScreen, 0);
                 EnLine lxMidFutonkagoFluid = new EnLine(mid, midRight, DrawTools2.GetPen("作用位置線ペン"));
                 layer.Add(lxMidFutonkagoFluid);
-                EnFixedFontSizeText d1Royal35 = new EnFixedFontSizeText("D1", midRight, DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
-                d1Royal35.Alignment = StringAlignment.Far;
-                d1Royal35.LineAlignment = StringAlignment.Center;
-                layer.Add(d1Royal35);
+                EnFixedFontSizeText d1Text = new EnFixedFontSizeText("D1", midRight, DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
+                d1Text.Alignment = StringAlignment.Far;
+                d1Text.LineAlignment = StringAlignment.Center;
+                layer.Add(d1Text);
 
                 Vector pt63 = new Vector(left, midRight.Y);
                 Vector pt64 = new Vector(left, 0);
@@ -1853,16 +1852,16 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 {
                     Vector p0d = new Vector(kdt.GetRightSideX() + BackFruidLineMarginWidth / ScreenScale / PaperScreen, df);
                     Vector p1d = new Vector(kdt.GetRightSideX() + BackFruidLineMarginWidth / ScreenScale / PaperScreen, h2Value);
-                    Vector p0c = p0d + new Vector(20 / ScreenScale / PaperScreen, 0);
-                    Vector p1c = p1d + new Vector(20 / ScreenScale / PaperScreen, 0);
+                    Vector p0c = p0d + new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
+                    Vector p1c = p1d + new Vector(ArrowLineLength / ScreenScale / PaperScreen, 0);
                     Vector mid2 = Vector.Middle(p0c, p1c);
                     Vector midRight2 = mid2 + new Vector(20 / ScreenScale / PaperScreen, 0);
                     EnLine lxMidFutonKagoFluid2 = new EnLine(mid2, midRight2, DrawTools2.GetPen("作用位置線ペン"));
                     layer.Add(lxMidFutonKagoFluid2);
-                    EnFixedFontSizeText d2Royal36 = new EnFixedFontSizeText("D2", midRight2 + new Vector(2 / ScreenScale / PaperScreen, 0), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
-                    d2Royal36.Alignment = StringAlignment.Near;
-                    d2Royal36.LineAlignment = StringAlignment.Center;
-                    layer.Add(d2Royal36);
+                    EnFixedFontSizeText d2Text = new EnFixedFontSizeText("D2", midRight2 + new Vector(2 / ScreenScale / PaperScreen, 0), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
+                    d2Text.Alignment = StringAlignment.Near;
+                    d2Text.LineAlignment = StringAlignment.Center;
+                    layer.Add(d2Text);
 
                     Vector pt65 = midRight2 + new Vector(24 / ScreenScale / PaperScreen, 0);
                     Vector pt66 = new Vector(pt65.X, 0);
@@ -1890,7 +1889,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
 
                             EnVerticalDimensionLine dimensionLine18 = new EnVerticalDimensionLine(
                                 pt67, pt68, midRight2.X + 84 / ScreenScale / PaperScreen, 
-                                string.Format(string.Format("H2={0}", (h2Value * 1000))), 
+                                string.Format("H2={0}", (h2Value * 1000)), 
                                 DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                             dimensionLine18.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -1937,16 +1936,16 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                 EnVerticalDimensionLine dimensionLine7 = new EnVerticalDimensionLine(
                     new Vector(-this.WaterLeftWidth / ScreenScale / PaperScreen, 0),
                     new Vector(_pwh1Points[1].X - 69 / ScreenScale / PaperScreen, resultData.EachRow[0].WaterPressure.FrontYArm.Value), width1 - 20 / ScreenScale / PaperScreen, 
-                    string.Format(string.Format("y1={0}", (resultData.EachRow[0].WaterPressure.FrontYArm * 1000))), 
+                    string.Format("y1={0}", (resultData.EachRow[0].WaterPressure.FrontYArm * 1000)), 
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 dimensionLine7.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
                 dimensionLine7.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
                 layer.Add(dimensionLine7);
-                EnFixedFontSizeText wh1Royal26 = new EnFixedFontSizeText("Pwh1", new Vector(_pwh1Points[1].X - ArmLineLength / ScreenScale / PaperScreen, resultData.EachRow[0].WaterPressure.FrontYArm.Value), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
-                wh1Royal26.Alignment = StringAlignment.Far;
-                wh1Royal26.LineAlignment = StringAlignment.Center;
-                layer.Add(wh1Royal26);
+                EnFixedFontSizeText wh1Text = new EnFixedFontSizeText("Pwh1", new Vector(_pwh1Points[1].X - ArmLineLength / ScreenScale / PaperScreen, resultData.EachRow[0].WaterPressure.FrontYArm.Value), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
+                wh1Text.Alignment = StringAlignment.Far;
+                wh1Text.LineAlignment = StringAlignment.Center;
+                layer.Add(wh1Text);
                 EnLine lxWh1 = new EnLine(new Vector(_pwh1Points[1].X, resultData.EachRow[0].WaterPressure.FrontYArm.Value), new Vector(_pwh1Points[1].X - ArmLineLength / ScreenScale / PaperScreen, resultData.EachRow[0].WaterPressure.FrontYArm.Value), DrawTools2.GetPen("作用位置線ペン"));
                 layer.Add(lxWh1);
             }
@@ -1958,7 +1957,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     EnHorizontalDimensionLine dimensionLine9 = new EnHorizontalDimensionLine(
                         new Vector(_pwv1Points[0].X, 0),
                         new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.FrontXArm.Value, resultData.EachRow[0].WaterPressure.FrontYArm.Value), BottomDimensionLineMargin1 / ScreenScale / PaperScreen,
-                        string.Format(string.Format("x1={0}", (resultData.EachRow[0].WaterPressure.FrontXArm * 1000))), 
+                        string.Format("x1={0}", (resultData.EachRow[0].WaterPressure.FrontXArm * 1000)), 
                         DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                     dimensionLine9.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -1966,10 +1965,10 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     dimensionLine9.DistanceOfTextOnScreen = 2;
                     dimensionLine9.TextLineAlignment = StringAlignment.Far;
                     layer.Add(dimensionLine9);
-                    EnFixedFontSizeText wv1Royal27 = new EnFixedFontSizeText("Pwv1", new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.FrontXArm.Value, resultData.EachRow[0].WaterPressure.FrontYArm.Value + ArmLineLength / ScreenScale / PaperScreen), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
-                    wv1Royal27.Alignment = StringAlignment.Center;
-                    wv1Royal27.LineAlignment = StringAlignment.Near;
-                    layer.Add(wv1Royal27);
+                    EnFixedFontSizeText wv1Text = new EnFixedFontSizeText("Pwv1", new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.FrontXArm.Value, resultData.EachRow[0].WaterPressure.FrontYArm.Value + ArmLineLength / ScreenScale / PaperScreen), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
+                    wv1Text.Alignment = StringAlignment.Center;
+                    wv1Text.LineAlignment = StringAlignment.Near;
+                    layer.Add(wv1Text);
                     EnLine lxWv1 = new EnLine(new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.FrontXArm.Value, resultData.EachRow[0].WaterPressure.FrontYArm.Value), new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.FrontXArm.Value, resultData.EachRow[0].WaterPressure.FrontYArm.Value + ArmLineLength / ScreenScale / PaperScreen), DrawTools2.GetPen("作用位置線ペン"));
                     layer.Add(lxWv1);
                 }
@@ -1978,19 +1977,19 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     EnHorizontalDimensionLine dimensionLine10 = new EnHorizontalDimensionLine(
                         new Vector(_pwv1Points[0].X, 0),
                         new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.BackXArm.Value, resultData.EachRow[0].WaterPressure.BackYArm.Value) - new Vector(0, appData.RetainingWall == RetainingWallType.Inverse ? 0 : 35 / ScreenScale / PaperScreen), BottomDimensionLineMargin2 / ScreenScale / PaperScreen, 
-                        string.Format(string.Format("x2={0}", (resultData.EachRow[0].WaterPressure.BackXArm * 1000))), 
+                        string.Format("x2={0}", (resultData.EachRow[0].WaterPressure.BackXArm * 1000)), 
                         DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                     dimensionLine10.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
                     dimensionLine10.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
                     layer.Add(dimensionLine10);
-                    EnFixedFontSizeText wv2Royal28 = new EnFixedFontSizeText("Pwv2", new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.BackXArm.Value, resultData.EachRow[0].WaterPressure.BackYArm.Value - ArmLineLength / ScreenScale / PaperScreen * (appData.RetainingWall == RetainingWallType.Inverse ? -1 : 1)), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
-                    wv2Royal28.Alignment = StringAlignment.Center;
+                    EnFixedFontSizeText wv2Text = new EnFixedFontSizeText("Pwv2", new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.BackXArm.Value, resultData.EachRow[0].WaterPressure.BackYArm.Value - ArmLineLength / ScreenScale / PaperScreen * (appData.RetainingWall == RetainingWallType.Inverse ? -1 : 1)), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
+                    wv2Text.Alignment = StringAlignment.Center;
                     // The label sits above the action point for Inverse and below it otherwise,
                     // following the arrow direction.
-                    wv2Royal28.LineAlignment = appData.RetainingWall == RetainingWallType.Inverse ? StringAlignment.Near : StringAlignment.Far;
+                    wv2Text.LineAlignment = appData.RetainingWall == RetainingWallType.Inverse ? StringAlignment.Near : StringAlignment.Far;
 
-                    layer.Add(wv2Royal28);
+                    layer.Add(wv2Text);
                     EnLine lxWv1 = new EnLine(new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.BackXArm.Value, resultData.EachRow[0].WaterPressure.BackYArm.Value), new Vector(_pwv1Points[1].X + resultData.EachRow[0].WaterPressure.BackXArm.Value, resultData.EachRow[0].WaterPressure.BackYArm.Value - ArmLineLength / ScreenScale / PaperScreen * (appData.RetainingWall == RetainingWallType.Inverse ? -1 : 1)), DrawTools2.GetPen("作用位置線ペン"));
                     layer.Add(lxWv1);
                 }
@@ -2018,16 +2017,16 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     new Vector(wh2TextPositionMargin, 0),
                     new Vector(_pwh2Points[0].X + 69 / ScreenScale / PaperScreen, resultData.EachRow[0].WaterPressure.BackYArm.Value),
                     width2 + 40 / ScreenScale / PaperScreen,
-                    string.Format(string.Format("y2={0}", (resultData.EachRow[0].WaterPressure.BackYArm * 1000))),
+                    string.Format("y2={0}", (resultData.EachRow[0].WaterPressure.BackYArm * 1000)),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 dimensionLine11.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
                 dimensionLine11.ExtensionLength = DrawTools2.Get<double>("寸法線-補助線延長") / ScreenScale;
                 layer.Add(dimensionLine11);
-                EnFixedFontSizeText wh2Royal29 = new EnFixedFontSizeText("Pwh2", new Vector(_pwh2Points[0].X + 27 / ScreenScale / PaperScreen, resultData.EachRow[0].WaterPressure.BackYArm.Value), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
-                wh2Royal29.Alignment = StringAlignment.Near;
-                wh2Royal29.LineAlignment = StringAlignment.Center;
-                layer.Add(wh2Royal29);
+                EnFixedFontSizeText wh2Text = new EnFixedFontSizeText("Pwh2", new Vector(_pwh2Points[0].X + 27 / ScreenScale / PaperScreen, resultData.EachRow[0].WaterPressure.BackYArm.Value), DrawTools2.GetFont("pvフォント"), DrawTools2.GetBrush("pvブラシ"));
+                wh2Text.Alignment = StringAlignment.Near;
+                wh2Text.LineAlignment = StringAlignment.Center;
+                layer.Add(wh2Text);
                 EnLine lxWh2 = new EnLine(new Vector(_pwh2Points[0].X, resultData.EachRow[0].WaterPressure.BackYArm.Value), new Vector(_pwh2Points[0].X + ArmLineLength / ScreenScale / PaperScreen, resultData.EachRow[0].WaterPressure.BackYArm.Value), DrawTools2.GetPen("作用位置線ペン"));
                 layer.Add(lxWh2);
             }
@@ -2039,7 +2038,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     new Vector(-this.WaterLeftWidth / ScreenScale / PaperScreen, 0),
                     new Vector(-this.WaterLeftWidth / ScreenScale / PaperScreen, hdDfHeight),
                     width1 - 50 / ScreenScale / PaperScreen,
-                    string.Format(string.Format("{0}={1}", this._applicationData.Value.Df > 0.00001 ? "Hd+Df" : "Hd", (appData.Df + appData.Hd) * 1000)),
+                    string.Format("{0}={1}", this._applicationData.Value.Df > 0.00001 ? "Hd+Df" : "Hd", (appData.Df + appData.Hd) * 1000),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 dimensionLine18.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;
@@ -2066,7 +2065,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
                     new Vector(width3, 0),
                     new Vector(width3, waterShieldHeight),
                     width2 + 70 / ScreenScale / PaperScreen,
-                    string.Format(string.Format("H2={0}", (waterShieldHeight * 1000))),
+                    string.Format("H2={0}", (waterShieldHeight * 1000)),
                     DrawTools2.GetFont("寸法線フォント"), DrawTools2.GetBrush("寸法線ブラシ"), DrawTools2.GetPen("寸法線矢印ペン"), DrawTools2.GetPen("寸法線ペン"));
 
                 dimensionLine19.DistanceOfAssistLine = DrawTools2.Get<double>("寸法線-補助線離れ") / ScreenScale;

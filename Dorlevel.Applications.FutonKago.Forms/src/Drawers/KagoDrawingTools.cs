@@ -120,7 +120,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
         /// <summary>
         /// 遮水シートの線（背面の輪郭に沿う）
         /// </summary>
-        public List<Vector> GetWaterShildPoints(double y0, double y1)
+        public List<Vector> GetWaterShieldPoints(double y0, double y1)
         {
             return GetRightSidePointsOfKago(y0, y1);
         }
