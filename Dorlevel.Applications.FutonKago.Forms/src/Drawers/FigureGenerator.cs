@@ -1500,7 +1500,6 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
         {
             FutonKagoApplicationData appData = this._applicationData.Value;
             FutonKagoApplicationResultData resultData = this._resultData.Value;
-            KagoDrawingTools kdt = new KagoDrawingTools(appData, resultData);
 
             //　土圧の位置合せ(x,y)
             //　壁面線を原点としているが、土圧表示は地面ラインに原点を合わせるため、地面ラインにズラすよう修正した。
@@ -1567,7 +1566,7 @@ namespace Dorlevel.Applications.FutonKago.Forms.Drawers
 
             // The call fills the _earthPressurePoints cache. The field is then read directly
             // below, so this call has to come first even though its return value is unused.
-            List<Vector> points = this.getEarthPressurePoints();
+            this.getEarthPressurePoints();
             if (0 < resultData.EachRow[0].Doatsu.MaxDoatsu().P)
             {
                 // 土圧
